@@ -1,0 +1,155 @@
+using STSP.Database;
+using STSP.EventListeners;
+using STSP.Network;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace STSP.ApplicationFacade.Diagnostics
+{
+    class TestAction
+    {
+        /// <summary>
+        /// Registers one object of the given class; the returned GUID is not kept, so this only
+        /// checks that registration completes.
+        /// </summary>
+        public static async Task TestRegisterObject(ISimulationApplication SimApp, string className)
+        {
+
+            string guid = await SimApp.RegisterObject(className);
+
+
+        }
+
+        /// <summary>
+        /// Registers one ARContent object per current trainee; the trainee itself is not used, so
+        /// only the count of trainees matters.
+        /// </summary>
+        public static async Task TestRegisterARContentObject(ISimulationApplication SimApp)
+        {
+            string guid;
+            foreach (var trainee in LocalDatabaseSingleton.Instance.GetCurrentTrainingTrainees())
+            {
+                guid = await SimApp.RegisterObject("ILClassroom.ARContent");
+            }
+        }
+
+        /// <summary>
+        /// Registers the parent ARContent object and its score and disaster list objects once, in
+        /// that order.
+        /// </summary>
+        public static async Task TestRegisterThreeListObject(ISimulationApplication SimApp)
+        {
+            string guid;
+            guid = await SimApp.RegisterObject("ILClassroom.ARContent");
+            guid = await SimApp.RegisterObject("ILClassroom.ARContent.ScoreList");
+            guid = await SimApp.RegisterObject("ILClassroom.ARContent.DisasterList");
+        }
+
+
+      
+
+        /// <summary>
+        /// For each trainee, registers ARContent with its two lists, tags it with the trainee's
+        /// HandlerID and stores the list paths on the trainee.
+        /// </summary>
+        public static async Task TestCreateScore(ISimulationApplication SimApp)
+        {
+            string guid;
+            string guidOfScoreObject;
+            string guidOfDisasterObject;
+            foreach (var trainee in new LocalDatabaseSingleton().GetCurrentTrainingTrainees())
+            {
+                guid = await SimApp.RegisterObject("ILClassroom.ARContent");
+                guidOfScoreObject = await SimApp.RegisterObject("ILClassroom.ARContent.ScoreList");
+                guidOfDisasterObject = await SimApp.RegisterObject("ILClassroom.ARContent.DisasterList");
+
+                await SimApp.UpdateObjectAttribute("ILClassroom.ARContent", new System.Collections.Generic.Dictionary<string, string>
+                {
+                    { "HandlerID", trainee.Value.HandlerID }
+                });
+
+                // Stored format is "parent.score:parent.disaster", e.g. "a1.b2:a1.c3";
+                // TestRecieveXRRecord splits this on ':' and expects both halves.
+                LocalDatabaseSingleton.Instance.UpdateCurrnetTrainee(trainee.Key, TraineeInfo.Score, guid + "." + guidOfScoreObject + ":" + guid + "." + guidOfDisasterObject);
+
+            }
+        }
+
+        public static async Task TestRegisterXRScore(ISimulationApplication XRModule)
+        {
+
+            foreach (var trainee in new LocalDatabaseSingleton().GetCurrentTrainingTrainees())
+            {
+                string xrID = await XRModule.RegisterObject("ILClassroom.XRContent");
+            }
+        }
+
+        /// <summary>
+        /// Subscribes before sending so updates to XRContent come back as incoming records during
+        /// the test.
+        /// </summary>
+        public static async Task TestRecieveXRRecord(ISimulationApplication XRModule)
+        {
+
+            string xrID = await XRModule.RegisterObject("ILClassroom.XRContent");
+            string score;
+            string disaster;
+
+            await XRModule.SubscribeObjectAttribute("ILClassroom.XRContent");
+
+            foreach (var trainee in LocalDatabaseSingleton.Instance.GetCurrentTrainingTrainees())
+            {
+                // Needs a ScoreObject that holds a ':', as TestCreateScore writes; otherwise
+                // indexing [1] throws.
+                string[] scoreAndDisaster = trainee.Value.ScoreObject.Split(':');
+                score = scoreAndDisaster[0];
+                disaster = scoreAndDisaster[1];
+
+                await XRModule.UpdateObjectAttribute(score, new System.Collections.Generic.Dictionary<string, string>
+                {
+                    { "Score", " 4" },
+                    { "HandlerID", trainee.Value.HandlerID },
+                     { "Process", " 321"}
+                });
+
+                await XRModule.UpdateObjectAttribute(disaster, new System.Collections.Generic.Dictionary<string, string>
+                {
+                    { "AV", "Disater2"},
+                    { "Collapse", "Disater3"},
+
+                    { "HandlerID", xrID},
+
+                });
+            }
+
+        }
+
+
+        public static void TestAddAttendTrainee()
+        {
+            List<Trainee> attended = new List<Trainee>
+            {
+                new Trainee
+                {
+
+                },
+                new Trainee
+                {
+
+                }
+
+
+            };
+        }
+
+        /// <summary>
+        /// Returns the fifth '/'-separated segment; paths with fewer than five segments throw
+        /// IndexOutOfRangeException.
+        /// </summary>
+        public static string ParseFile(string Path)
+        {
+            return Path.Split('/')[4];
+        }
+    }
+}
