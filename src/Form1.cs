@@ -5,10 +5,6 @@ using System.Drawing;
 using System.Text.Json;
 using System.Windows.Forms;
 using MqttNetWrapper;
-using MqttNetWrapper.EventlArgs;
-using MqttNetWrapper.Structures;
-using MqttNetWrapper.Hardwares;
-using Vlc.DotNet.Core;
 using Vlc.DotNet.Forms;
 using STSP.Setting;
 using STSP.Setting.Arguments;
@@ -122,6 +118,20 @@ namespace STSP {
         public Dictionary<string, string> ArgumentDict;
         /// <summary>該訊息是否以被發布</summary>
         public bool IsSent = false;
+        /// <summary>訊息識別碼</summary>
+        public string ID;
+        /// <summary>訊息文字內容</summary>
+        public string Content;
+        /// <summary>發送時間</summary>
+        public DateTime SendTime;
+        /// <summary>接收者</summary>
+        public string Receiver;
+        /// <summary>發送者</summary>
+        public string Sender;
+        /// <summary>事件名稱</summary>
+        public string EventName;
+        /// <summary>所屬群組</summary>
+        public string Community;
         /// <summary>增加訊息內容</summary>
         public void AppendArgument(string argName, string argValue) {
             // When the name already exists the value is overwritten, so the last call wins. This

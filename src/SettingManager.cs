@@ -1,4 +1,5 @@
 using System;
+using Serilog;
 
 namespace STSP
 {
@@ -33,7 +34,7 @@ namespace STSP
     /// </summary>
     public enum Destination
     {
-        Federate, XR
+        Federate, XR, Screen1, Screen2, Instructor
     }
 
     public enum MessageType
@@ -53,5 +54,14 @@ namespace STSP
         /// One shared form instance available to the whole program.
         /// </summary>
         public static Form1 m_form1;
+
+        [STAThread]
+        static void Main()
+        {
+            Log.Logger = new LoggerConfiguration().MinimumLevel.Debug().WriteTo.Console().CreateLogger();
+            m_form1 = new Form1();
+            Form1.Components.SetForm1(m_form1);
+            System.Windows.Forms.Application.Run(m_form1);
+        }
     }
 }

@@ -73,7 +73,8 @@ namespace STSP.Database
     enum TraineeInfo
     {
         ID, Account, PerID, Name, Gender, Birth, Email, Industry, Company, Department, JobTitle, Telephone,
-        CkptSet, ScoreList, DisasterList, UnitCkpt, Score, Disaster
+        CkptSet, ScoreList, DisasterList, UnitCkpt, Score, Disaster,
+        BriefScore = ScoreList, DetailScore = Score, BriefDisaster = DisasterList, DetailDisaster = Disaster
     }
 
 

@@ -12,6 +12,9 @@ namespace STSP.Database
     {
         public string unit_code { get; set; }
         public List<LittleUnit> little_unit { get; set; }
+        public string Subject { get; set; }
+        public int CurrentScore { get; set; }
+        public string Description { get; set; }
         public void PrintScore() {
             Debug.Print("JSON CODE:" + unit_code);
 

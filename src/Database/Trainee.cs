@@ -24,6 +24,7 @@ namespace STSP.Database
         public String Score { get; set; }
         public String Disaster { get; set; }
         public Int32 Index { get; set; }
+        public String HandlerID { get; set; }
         /// <summary>
         /// The array omits UnitCkpt, Score, Disaster and Index, and throws if ID is null.
         /// </summary>
