@@ -81,5 +81,27 @@ namespace STSP.Network
         /// Reports the network connection state.
         /// </summary>
         bool IsConnected { get; }
+
+        /// <summary>
+        /// Publishes the message on the interaction class of this application and marks it sent.
+        /// </summary>
+        Task Send(Message message);
+
+        Task ConnectToHardware();
+
+        /// <summary>
+        /// Asks the application for the sim type and stores a non-null answer.
+        /// </summary>
+        Task RequestSimType();
+
+        /// <summary>
+        /// Asks the application for the lesson count of each subject; empty without an answer.
+        /// </summary>
+        Task<List<KeyValuePair<STSP.Database.Subject, int>>> RequestUpdateLesson();
+
+        /// <summary>
+        /// Plays each camera URI of the settings file on the player of its index.
+        /// </summary>
+        void InitLoadCameraSetting();
     }
 }

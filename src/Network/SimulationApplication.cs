@@ -273,6 +273,54 @@ namespace STSP.Network
                 }
             }
         }
-        
+
+        private readonly Destination destination;
+        public SimulationApplication(Destination destination) {
+            this.destination = destination;
+        }
+        /// <summary>
+        /// The message goes as JSON, fields included, on the interaction class named after the
+        /// destination.
+        /// </summary>
+        public async Task Send(Message message) {
+            var topic = String.Format(manager.INTER_UPDATE, destination.ToString());
+            await manager.Instance.PublishAsync(topic, JsonSerializer.Serialize(message, new JsonSerializerOptions { IncludeFields = true }));
+            message.IsSent = true;
+        }
+        public async Task ConnectToHardware() {
+            await Send(new Message { EventName = Event.CONNECT_HARDWARE });
+        }
+        /// <summary>
+        /// Request and reply on the destination's class; the request is a Message named after the
+        /// method.
+        /// </summary>
+        private Task<String> Request(String name) {
+            var topic = String.Format(manager.INTER_UPDATE, destination.ToString());
+            var message = JsonSerializer.Serialize(new Message { EventName = name }, new JsonSerializerOptions { IncludeFields = true });
+            return manager.Instance.PublishTypeMessage(topic, message);
+        }
+        public async Task RequestSimType() {
+            var simType = await Request(nameof(RequestSimType));
+            if (simType != null) STSP.Database.LocalDatabase.Instance.SimType = simType;
+        }
+        /// <summary>
+        /// The answer is a JSON object of subject name to lesson count.
+        /// </summary>
+        public async Task<List<KeyValuePair<STSP.Database.Subject, int>>> RequestUpdateLesson() {
+            var result = new List<KeyValuePair<STSP.Database.Subject, int>>();
+            var lessons = await Request(nameof(RequestUpdateLesson));
+            if (lessons == null) return result;
+            foreach (var lesson in JsonSerializer.Deserialize<Dictionary<String, int>>(lessons)) {
+                result.Add(new KeyValuePair<STSP.Database.Subject, int>(
+                    (STSP.Database.Subject)Enum.Parse(typeof(STSP.Database.Subject), lesson.Key), lesson.Value));
+            }
+            return result;
+        }
+        public void InitLoadCameraSetting() {
+            var cameraURIs = new STSP.Setting.Reader(ConfigurationManager.AppSettings.Get("SETTING_PATH")).CameraURIs;
+            for (var i = 0; i < cameraURIs.Count; i++) {
+                Form1.Components.Instance.VLCList[i].Play(new Uri(cameraURIs[i]));
+            }
+        }
     }
 }
