@@ -61,6 +61,8 @@ namespace STSP
             Log.Logger = new LoggerConfiguration().MinimumLevel.Debug().WriteTo.Console().CreateLogger();
             m_form1 = new Form1();
             Form1.Components.SetForm1(m_form1);
+            new STSP.ApplicationFacade.Facade();
+            m_form1.Load += async (sender, e) => await new STSP.ApplicationFacade.InitialStarter().Start();
             System.Windows.Forms.Application.Run(m_form1);
         }
     }

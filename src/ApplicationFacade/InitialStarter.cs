@@ -4,9 +4,7 @@ using System.Threading.Tasks;
 using STSP.ApplicationFacade.Initializer;
 using STSP.ApplicationFacade.Handler;
 using STSP.Database;
-using STSP.Database.Variables;
 using STSP.SimulationProcess.Scoring.ARSystem;
-using STSP.SimulationProcess.Scoring.Score;
 using Serilog;
 
 namespace STSP.ApplicationFacade
@@ -21,15 +19,25 @@ namespace STSP.ApplicationFacade
         public async Task Start()
         {
             await new ListenerInitializer().Initialize();
+            Log.Debug("ListenerInitializer done");
             await new ScoreBoardInitializer().Initialize();
+            Log.Debug("ScoreBoardInitializer done");
             await new SimulationAppConnectorInitializer().Initialize();
+            Log.Debug("SimulationAppConnectorInitializer done");
             await new HardManipulationInitializer().Initialize();
+            Log.Debug("HardManipulationInitializer done");
             new TrainingArgInitializer().Initialize();
+            Log.Debug("TrainingArgInitializer done");
             new HardwareInfoInitializer().Initialize();
+            Log.Debug("HardwareInfoInitializer done");
             new HardwareConnectionInfoInitializer().Initialize();
+            Log.Debug("HardwareConnectionInfoInitializer done");
             new CameraInitializer().Initilize();
+            Log.Debug("CameraInitializer done");
             new CurrentTraineeDataGridViewInitializer().Initialize();
+            Log.Debug("CurrentTraineeDataGridViewInitializer done");
             await new ChooseTraineeDataGridViewInitializer().Initilaize();
+            Log.Debug("ChooseTraineeDataGridViewInitializer done");
         }
     }
 }

@@ -13,7 +13,12 @@ namespace STSP.Tests
     /// filters and answers requests on topic + "/reply".</summary>
     class Peer : IDisposable
     {
-        static Peer() { RuntimeHelpers.RunClassConstructor(typeof(Form1).TypeHandle); }
+        static Peer()
+        {
+            // The tests have no message loop: a form must not take over the thread's context.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            RuntimeHelpers.RunClassConstructor(typeof(Form1).TypeHandle);
+        }
         public static WrapperBroker Broker => WrapperBroker.Running;
         public readonly List<(string Topic, string Payload)> Received = new List<(string, string)>();
         readonly List<string> filters = new List<string>();

@@ -28,7 +28,7 @@ namespace STSP.ApplicationFacade.Diagnostics
         public static async Task TestRegisterARContentObject(ISimulationApplication SimApp)
         {
             string guid;
-            foreach (var trainee in LocalDatabaseSingleton.Instance.GetCurrentTrainingTrainees())
+            foreach (var trainee in LocalDatabase.Instance.GetCurrentTrainingTrainees())
             {
                 guid = await SimApp.RegisterObject("ILClassroom.ARContent");
             }
@@ -58,7 +58,7 @@ namespace STSP.ApplicationFacade.Diagnostics
             string guid;
             string guidOfScoreObject;
             string guidOfDisasterObject;
-            foreach (var trainee in new LocalDatabaseSingleton().GetCurrentTrainingTrainees())
+            foreach (var trainee in LocalDatabase.Instance.GetCurrentTrainingTrainees())
             {
                 guid = await SimApp.RegisterObject("ILClassroom.ARContent");
                 guidOfScoreObject = await SimApp.RegisterObject("ILClassroom.ARContent.ScoreList");
@@ -71,7 +71,7 @@ namespace STSP.ApplicationFacade.Diagnostics
 
                 // Stored format is "parent.score:parent.disaster", e.g. "a1.b2:a1.c3";
                 // TestRecieveXRRecord splits this on ':' and expects both halves.
-                LocalDatabaseSingleton.Instance.UpdateCurrnetTrainee(trainee.Key, TraineeInfo.Score, guid + "." + guidOfScoreObject + ":" + guid + "." + guidOfDisasterObject);
+                LocalDatabase.Instance.UpdateCurrnetTrainee(trainee.Key, TraineeInfo.Score, guid + "." + guidOfScoreObject + ":" + guid + "." + guidOfDisasterObject);
 
             }
         }
@@ -79,7 +79,7 @@ namespace STSP.ApplicationFacade.Diagnostics
         public static async Task TestRegisterXRScore(ISimulationApplication XRModule)
         {
 
-            foreach (var trainee in new LocalDatabaseSingleton().GetCurrentTrainingTrainees())
+            foreach (var trainee in LocalDatabase.Instance.GetCurrentTrainingTrainees())
             {
                 string xrID = await XRModule.RegisterObject("ILClassroom.XRContent");
             }
@@ -98,11 +98,11 @@ namespace STSP.ApplicationFacade.Diagnostics
 
             await XRModule.SubscribeObjectAttribute("ILClassroom.XRContent");
 
-            foreach (var trainee in LocalDatabaseSingleton.Instance.GetCurrentTrainingTrainees())
+            foreach (var trainee in LocalDatabase.Instance.GetCurrentTrainingTrainees())
             {
-                // Needs a ScoreObject that holds a ':', as TestCreateScore writes; otherwise
+                // Needs a Score that holds a ':', as TestCreateScore writes; otherwise
                 // indexing [1] throws.
-                string[] scoreAndDisaster = trainee.Value.ScoreObject.Split(':');
+                string[] scoreAndDisaster = trainee.Value.Score.Split(':');
                 score = scoreAndDisaster[0];
                 disaster = scoreAndDisaster[1];
 

@@ -18,9 +18,9 @@ namespace STSP.ApplicationFacade.Handler
         public string TransferCkptFormat(string ckptSet, string simType)
         {
             string[] ckptList = ckptSet.Split('-');
-            string result = string.Join('.', ckptList[0]);                   
+            string result = string.Join(".", ckptList[0]);                   
             result += '.';
-            result += string.Join('.', ckptList[1]);
+            result += string.Join(".", ckptList[1]);
             result += '.';
             result += simType;
 

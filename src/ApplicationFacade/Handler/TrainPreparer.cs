@@ -1,21 +1,13 @@
 using STSP.Database;
-using STSP.Database.Variables;
 using STSP.Network;
 using STSP.Network.Connection;
 using STSP.SimulationProcess.Director;
-using STSP.SimulationProcess.Director.ManipulatingSystem;
-using STSP.SimulationProcess.GraphicSystem;
-using STSP.SimulationProcess.Luncher;
 using STSP.SimulationProcess.ManipulatingSystem;
-using STSP.SimulationProcess.ManipulatingSystem.Arguments;
 using STSP.SimulationProcess.Scoring;
-using STSP.SimulationProcess.Scoring.Score;
-using STSP.GameLogic.Display;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using STSP.SimulationProcess.ManipulatingSystem.Level;
-using STSP.SimulationProcess.GraphicSystem.Arguments;
 using STSP.SimulationProcess.Scoring.ARSystem;
 
 namespace STSP.ApplicationFacade.Handler

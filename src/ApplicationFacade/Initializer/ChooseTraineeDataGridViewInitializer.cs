@@ -1,11 +1,8 @@
 using System.Windows.Forms;
 using System.Text.Json;
-using STSP.SimulationProcess.Scoring.ScoreBlocks;
 using STSP.ApplicationFacade.Handler;
 using STSP.Network;
-using STSP.Database.Variables;
 using STSP.SimulationProcess.Scoring.ARSystem;
-using STSP.SimulationProcess.Scoring.Score;
 
 namespace STSP.ApplicationFacade.Initializer
 {

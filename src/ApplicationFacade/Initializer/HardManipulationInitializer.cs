@@ -32,9 +32,9 @@ namespace STSP.ApplicationFacade.Initializer
                         await HardwareManager.SendHardStatus(m.EventName);
                     }
 
-                    // Find matches by runtime type, so when two hardware objects share a type,
-                    // both handlers attach to the first one in the list.
-                    var Hardware = HardwareManager.AllHardwares.Find(q => q.GetType() == m.GetType());
+                    // The two status hardwares share one type, so each handler attaches to its own
+                    // hardware rather than to the first of that type.
+                    var Hardware = m;
                     Hardware.hard_event += AppendConnectedStatusMessage;
 
                 }
@@ -47,7 +47,7 @@ namespace STSP.ApplicationFacade.Initializer
                         await HardwareManager.SendHardStatus(m.EventName);
                     }
 
-                    var Hardware = HardwareManager.AllHardwares.Find(q => q.GetType() == m.GetType());
+                    var Hardware = m;
                     Hardware.hard_event += AppendDisConnectedStatusMessage;
 
                 }

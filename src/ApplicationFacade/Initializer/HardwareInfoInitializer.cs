@@ -1,6 +1,5 @@
 using STSP.ApplicationFacade.Handler;
 using STSP.SimulationProcess.SensorSystem;
-using STSP.SimulationProcess.Software.Core;
 using STSP.SimulationProcess.Software.Subsystem;
 using STSP.Network.Core;
 

@@ -2,11 +2,8 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using STSP.Network;
 using STSP.SimulationProcess.Scoring;
-using STSP.SimulationProcess.Scoring.ScoreBlocks;
 using STSP.Database;
-using STSP.Database.Variables;
 using STSP.SimulationProcess.Scoring.ARSystem;
-using STSP.SimulationProcess.Scoring.Score;
 
 namespace STSP.ApplicationFacade.Initializer
 {

@@ -2,7 +2,6 @@ using STSP.Network.Core;
 using STSP.SimulationProcess;
 using STSP.SimulationProcess.ManipulatingSystem.Level;
 using STSP.SimulationProcess.SensorSystem;
-using STSP.SimulationProcess.Software.Core;
 using STSP.SimulationProcess.Software.Subsystem;
 using System.Text.Json;
 
