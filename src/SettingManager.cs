@@ -30,7 +30,7 @@ namespace STSP
     }
 
     /// <summary>
-    /// Which side a message goes to: the federation or the XR module.
+    /// Which side a message goes to: the federation, the XR module, the two screens or the instructor.
     /// </summary>
     public enum Destination
     {
