@@ -27,7 +27,7 @@ namespace STSP.Network
                 .Select(field => new Listener { EventName = (string)field.GetValue(null) }).ToList();
             manager.Instance.RecieveInteractionEvent += (className, publisher, payload) => {
                 if (className != simId) return;
-                var message = JsonSerializer.Deserialize<Message>(payload, new JsonSerializerOptions { IncludeFields = true });
+                var message = JsonSerializer.Deserialize<Message>(payload, SimulationApplication.MessageJson);
                 listeners.Find(listener => listener.EventName == message.EventName)?.eventAction?.Invoke(message);
             };
             manager.Instance.ChangeTopicSubscribe(manager.ActionToggle.SUBSCRIBE, String.Format(manager.SUB_INTER, simId)).Wait();

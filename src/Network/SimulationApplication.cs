@@ -275,6 +275,10 @@ namespace STSP.Network
         }
 
         private readonly Destination destination;
+        /// <summary>
+        /// Messages keep their content in fields, so the fields are written and read.
+        /// </summary>
+        internal static readonly JsonSerializerOptions MessageJson = new JsonSerializerOptions { IncludeFields = true };
         public SimulationApplication(Destination destination) {
             this.destination = destination;
         }
@@ -284,7 +288,7 @@ namespace STSP.Network
         /// </summary>
         public async Task Send(Message message) {
             var topic = String.Format(manager.INTER_UPDATE, destination.ToString());
-            await manager.Instance.PublishAsync(topic, JsonSerializer.Serialize(message, new JsonSerializerOptions { IncludeFields = true }));
+            await manager.Instance.PublishAsync(topic, JsonSerializer.Serialize(message, MessageJson));
             message.IsSent = true;
         }
         public async Task ConnectToHardware() {
@@ -296,7 +300,7 @@ namespace STSP.Network
         /// </summary>
         private Task<String> Request(String name) {
             var topic = String.Format(manager.INTER_UPDATE, destination.ToString());
-            var message = JsonSerializer.Serialize(new Message { EventName = name }, new JsonSerializerOptions { IncludeFields = true });
+            var message = JsonSerializer.Serialize(new Message { EventName = name }, MessageJson);
             return manager.Instance.PublishTypeMessage(topic, message);
         }
         public async Task RequestSimType() {
