@@ -153,7 +153,7 @@ namespace STSP.Network
             manager.Instance.PublishAsync(topic, message);
         }
         /// <summary>
-        /// Returns the guid string for the object, or null when the broker replies "-1" to a query.
+        /// Returns the guid string for the object, or null when a query is answered "-1" or not at all.
         /// </summary>
         public async Task<String> RegisterObject(String className) {
             bool newObj = false;
@@ -202,8 +202,8 @@ namespace STSP.Network
             
             }
 
-            // this object has been created by other simulators.
-            if (result != "-1")
+            // this object has been created by other simulators; an unanswered query (null) creates nothing.
+            if (result != null && result != "-1")
             {
                 newObj = true;
                 guid = result;

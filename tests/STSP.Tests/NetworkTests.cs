@@ -50,13 +50,14 @@ namespace STSP.Tests
         }
 
         [Fact]
-        public async Task Register_takes_the_peer_guid_and_a_query_answered_minus_one_gives_null()
+        public async Task Register_takes_the_peer_guid_and_a_query_answered_minus_one_or_not_at_all_gives_null()
         {
             using (new Peer().Answer("register/Car", q => "g-7").Answer("query/Car", q => "-1"))
             {
                 Assert.Equal("g-7", await app.RegisterObject("Car"));
                 Assert.Null(await app.RegisterObject("Car"));
             }
+            Assert.Null(await app.RegisterObject("Car"));
             Assert.Equal("g-7", manager.Instance.GuidDict["Car"][0]);
         }
 

@@ -27,6 +27,7 @@ namespace STSP.Tests
             db.AddCurrentTrainee(0, new Trainee { ID = "1", Account = "acc1" });
             db.AddCurrentTrainee(1, new Trainee { ID = "2", Account = "acc2" });
             facade.ConnectXR("Config/xr_codebook.json", "Config/xr_connection.json", "me", "pw");
+            manager.Instance.GuidDict.Values.ToList().ForEach(d => d.Clear());
         }
 
         static string Msg(string content) => JsonSerializer.Serialize(new Msg { message = content });
@@ -156,11 +157,25 @@ namespace STSP.Tests
                 Assert.Single(xr.Received, r => r.Topic == "interaction/Probe");
                 await facade.TestRegisterARContentObject();
                 Assert.Equal(new[] { "register/ILClassroom.ARContent", "query/ILClassroom.ARContent" }, xr.Received.Skip(1).Select(r => r.Topic));
+            }
+        }
 
-                manager.Instance.GuidDict.Values.ToList().ForEach(d => d.Clear());
+        [Fact]
+        public async Task Diagnostic_scores_go_to_the_objects_registered_for_each_trainee()
+        {
+            var guids = 0;
+            using (new Peer().Answer("register/+", q => "g" + ++guids).Answer("query/+", q => "-1"))
+            using (var xr = new Peer("attribute/#"))
+            {
+                // The second trainee's objects are refused, so nothing is written for it.
                 await TestAction.TestCreateScore(facade.GetApp(Destination.XR));
-                Assert.Equal("g2.g3:g2.g4", db.GetCurrentTrainingTrainees()[0].Score);
-                await Assert.ThrowsAsync<KeyNotFoundException>(() => facade.TestRecieveXRRecord());
+                Assert.Equal("g1.g2:g1.g3", db.GetCurrentTrainingTrainees()[0].Score);
+                Assert.Equal(new[] { "attribute/ILClassroom.ARContent/HandlerID/g1" }, xr.Received.Select(r => r.Topic));
+
+                await facade.TestRecieveXRRecord();
+                Assert.Equal(new[] { "Score/g2", "HandlerID/g2", "Process/g2", "AV/g3", "Collapse/g3", "HandlerID/g3" },
+                    xr.Received.Skip(1).Select(r => r.Topic.Split('/')[2] + "/" + r.Topic.Split('/')[3]));
+                Assert.EndsWith(",HandlerID,g4\"}", xr.Received.Last().Payload);
             }
         }
     }

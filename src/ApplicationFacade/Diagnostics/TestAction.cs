@@ -3,12 +3,21 @@ using STSP.EventListeners;
 using STSP.Network;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace STSP.ApplicationFacade.Diagnostics
 {
     class TestAction
     {
+        /// <summary>
+        /// The index under which the class holds the object with this guid, or -1 when it holds none.
+        /// </summary>
+        static int GuidIndex(ISimulationApplication SimApp, string className, string guid)
+        {
+            return SimApp.GetGuidDict()[className].Where(g => g.Value == guid).Select(g => g.Key).DefaultIfEmpty(-1).First();
+        }
+
         /// <summary>
         /// Registers one object of the given class; the returned GUID is not kept, so this only
         /// checks that registration completes.
@@ -67,10 +76,10 @@ namespace STSP.ApplicationFacade.Diagnostics
                 await SimApp.UpdateObjectAttribute("ILClassroom.ARContent", new System.Collections.Generic.Dictionary<string, string>
                 {
                     { "HandlerID", trainee.Value.HandlerID }
-                });
+                }, GuidIndex(SimApp, "ILClassroom.ARContent", guid));
 
                 // Stored format is "parent.score:parent.disaster", e.g. "a1.b2:a1.c3";
-                // TestRecieveXRRecord splits this on ':' and expects both halves.
+                // TestRecieveXRRecord splits this on ':' and '.' and expects both halves.
                 LocalDatabase.Instance.UpdateCurrnetTrainee(trainee.Key, TraineeInfo.Score, guid + "." + guidOfScoreObject + ":" + guid + "." + guidOfDisasterObject);
 
             }
@@ -100,27 +109,27 @@ namespace STSP.ApplicationFacade.Diagnostics
 
             foreach (var trainee in LocalDatabase.Instance.GetCurrentTrainingTrainees())
             {
-                // Needs a Score that holds a ':', as TestCreateScore writes; otherwise
-                // indexing [1] throws.
+                // Needs a Score of the form TestCreateScore writes, "parent.score:parent.disaster";
+                // otherwise indexing [1] throws. Each list object is updated at its guid's index.
                 string[] scoreAndDisaster = trainee.Value.Score.Split(':');
-                score = scoreAndDisaster[0];
-                disaster = scoreAndDisaster[1];
+                score = scoreAndDisaster[0].Split('.')[1];
+                disaster = scoreAndDisaster[1].Split('.')[1];
 
-                await XRModule.UpdateObjectAttribute(score, new System.Collections.Generic.Dictionary<string, string>
+                await XRModule.UpdateObjectAttribute("ILClassroom.ARContent.ScoreList", new System.Collections.Generic.Dictionary<string, string>
                 {
                     { "Score", " 4" },
                     { "HandlerID", trainee.Value.HandlerID },
                      { "Process", " 321"}
-                });
+                }, GuidIndex(XRModule, "ILClassroom.ARContent.ScoreList", score));
 
-                await XRModule.UpdateObjectAttribute(disaster, new System.Collections.Generic.Dictionary<string, string>
+                await XRModule.UpdateObjectAttribute("ILClassroom.ARContent.DisasterList", new System.Collections.Generic.Dictionary<string, string>
                 {
                     { "AV", "Disater2"},
                     { "Collapse", "Disater3"},
 
                     { "HandlerID", xrID},
 
-                });
+                }, GuidIndex(XRModule, "ILClassroom.ARContent.DisasterList", disaster));
             }
 
         }

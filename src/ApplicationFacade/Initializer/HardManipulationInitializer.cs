@@ -120,7 +120,7 @@ namespace STSP.ApplicationFacade.Initializer
 
                     }
 
-                    var hardware = HardwareManager.AllHardwares.Find(q => q.GetType() == m.GetType());
+                    var hardware = m;
                     hardware.hard_event += AppendReceiveDataMessage;
                 }
             }
