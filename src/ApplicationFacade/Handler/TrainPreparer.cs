@@ -38,13 +38,13 @@ namespace STSP.ApplicationFacade.Handler
                 Serilog.Log.Debug("Level: {0},Result:{1}", message.EventName, result);
 
                 var lessonString = "";
-                var lessonString2 = "";
+                var lessonNumber = "";
                 var nowString = "";
 
                 int lessonCount = 0;
                 var playerDB = this.DatabaseAccess.CurrentTraineeIDNameAccountPassDict;
                 // Only the first trainee computes the lesson strings. Later trainees just append
-                // ",result" to lessonString, and lessonString2 keeps the first trainee's value.
+                // ",result" to lessonString, and lessonNumber keeps the first trainee's value.
                 // With no trainees, both strings stay empty.
                 foreach (var trainee in playerDB)
                 {
@@ -62,11 +62,10 @@ namespace STSP.ApplicationFacade.Handler
                       lessonString = "Lesson Number • "
                         + (1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString() + " |";
 
-                      var lessonStringInt = (1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1)));
-                      lessonString2 = lessonStringInt.ToString();
+                      lessonNumber = (1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
 
-                      Serilog.Log.Debug("Last Time Play Level is " + lessonString2);
-                      Serilog.Log.Debug("Unity switchStage test: " + lessonString2);
+                      Serilog.Log.Debug("Last Time Play Level is " + lessonNumber);
+                      Serilog.Log.Debug("Unity switchStage test: " + lessonNumber);
                       Serilog.Log.Debug("Last Time Play Level is " + lessonString);
                     }
                     else
@@ -84,10 +83,9 @@ namespace STSP.ApplicationFacade.Handler
                             +"|"
                             + (1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
 
-                          var lessonStringInt = (1 + 1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1)));
-                          lessonString2 = lessonStringInt.ToString();
-                          Serilog.Log.Debug("Unity switchStage test: " + lessonString2);
-                          Serilog.Log.Debug("Last Time Play Level is " + lessonString2);
+                          lessonNumber = (1 + 1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
+                          Serilog.Log.Debug("Unity switchStage test: " + lessonNumber);
+                          Serilog.Log.Debug("Last Time Play Level is " + lessonNumber);
                           Serilog.Log.Debug("Last Time Play Level is " + lessonString);
 
                           break;
@@ -98,10 +96,9 @@ namespace STSP.ApplicationFacade.Handler
                             +"|"
                             + (1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
 
-                          var lessonStringInt1 = (1 + 2 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1)));
-                          lessonString2 = lessonStringInt1.ToString();
-                          Serilog.Log.Debug("Unity switchStage test: " + lessonString2);
-                          Serilog.Log.Debug("Last Time Play Level is " + lessonString2);
+                          lessonNumber = (1 + 2 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
+                          Serilog.Log.Debug("Unity switchStage test: " + lessonNumber);
+                          Serilog.Log.Debug("Last Time Play Level is " + lessonNumber);
                           Serilog.Log.Debug("Last Time Play Level is " + lessonString);
 
                           break;
@@ -112,10 +109,9 @@ namespace STSP.ApplicationFacade.Handler
                             +'|'
                             + (1 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
 
-                          var lessonStringInt2 = (1 + 3 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1)));
-                          lessonString2 = lessonStringInt2.ToString();
-                          Serilog.Log.Debug("Unity switchStage test: " + lessonString2);
-                          Serilog.Log.Debug("Last Time Play Level is " + lessonString2);
+                          lessonNumber = (1 + 3 + (int.Parse(nowString.Substring(0, 1)) * 10) + int.Parse(nowString.Substring(1, 1))).ToString();
+                          Serilog.Log.Debug("Unity switchStage test: " + lessonNumber);
+                          Serilog.Log.Debug("Last Time Play Level is " + lessonNumber);
                           Serilog.Log.Debug("Last Time Play Level is " + lessonString);
                           break;
 
@@ -132,7 +128,7 @@ namespace STSP.ApplicationFacade.Handler
                 Serilog.Log.Debug("Level lessonString: " + lessonString + "<-");
                 // Content is encoded from the first trainee's lesson strings. CONTROL_COURSE then
                 // overwrites it with "PRESS_PLAY", so encoding has no effect for that event.
-                message.Content = this.EncodingCheckPointSet(message.EventName, lessonString,lessonString2);
+                message.Content = this.EncodingCheckPointSet(message.EventName, lessonString,lessonNumber);
 
                 switch (message.EventName)
                 {
@@ -157,11 +153,11 @@ namespace STSP.ApplicationFacade.Handler
         }
 
         /// <summary>
-        /// ooo fills the first checkpoint slot and ooo1, the bare lesson number, fills the last.
-        /// The slots in between are fixed "000000_001-" entries whose count depends on the subject.
-        /// Unknown subjects produce "".
+        /// lessonString fills the first checkpoint slot and lessonNumber, the bare lesson number,
+        /// fills the last. The slots in between are fixed "000000_001-" entries whose count depends
+        /// on the subject. Unknown subjects produce "".
         /// </summary>
-        private string EncodingCheckPointSet(string subject, string ooo,string ooo1)
+        private string EncodingCheckPointSet(string subject, string lessonString,string lessonNumber)
         {
             switch (subject)
             {
@@ -176,24 +172,24 @@ namespace STSP.ApplicationFacade.Handler
                         "000000_001-" +
                         "000000_000");
                     Serilog.Log.Debug("P9P Quantity: " +
-                        ooo + "-" +
+                        lessonString + "-" +
                         "000000_001-" +
                         "000000_001-" +
                         "000000_001-" +
                         "000000_001-" +
                         "000000_001-" +
-                        ooo1);
+                        lessonNumber);
 
-                    return TetisAssembleState.ToCheckPointSet(subject, ".", ooo, "000000_001-", "000000_001-", "000000_001-", "000000_001-", "000000_001-", ooo1);
+                    return TetisAssembleState.ToCheckPointSet(subject, ".", lessonString, "000000_001-", "000000_001-", "000000_001-", "000000_001-", "000000_001-", lessonNumber);
                 // Removal == LearnMove | Animation
                 case Event.TRAINING_REMOVAL:
                     Serilog.Log.Debug("Old: Remove Quantity: " +
                         "000000_001-" +
                         "000000_000");
                     Serilog.Log.Debug("P9P Quantity: " +
-                        ooo + "-" +
-                        ooo1);
-                    return TetisDisassembleState.ToCheckPointSet(subject, ".", ooo, ooo1);
+                        lessonString + "-" +
+                        lessonNumber);
+                    return TetisDisassembleState.ToCheckPointSet(subject, ".", lessonString, lessonNumber);
                 // Blentending == Calibration | AutoCheck
                 case Event.TRAINING_BLENNDING_STORAGE:
 
@@ -202,10 +198,10 @@ namespace STSP.ApplicationFacade.Handler
                         "000000_001-" +
                         "000000_000");
                     Serilog.Log.Debug("P9P: " +
-                        ooo + "-" +
+                        lessonString + "-" +
                         "000000_001-" +
-                        ooo1);
-                    return TetisClassifyState.ToCheckPointSet(subject, ".", ooo, "000000_001-", ooo1);
+                        lessonNumber);
+                    return TetisClassifyState.ToCheckPointSet(subject, ".", lessonString, "000000_001-", lessonNumber);
                 // NavigateTrains == Nothing Mentioned
                 case Event.NAVIGATE_TRAINS:
                     Serilog.Log.Debug("Old: " +
@@ -216,18 +212,18 @@ namespace STSP.ApplicationFacade.Handler
                         "000000_001-" +
                         "000000_000");
                     Serilog.Log.Debug("P9P: " +
-                        ooo + "-" +
+                        lessonString + "-" +
                         "000000_001-" +
                         "000000_001-" +
                         "000000_001-" +
                         "000000_001-" +
-                        ooo1);
-                    return TetisNavigateState.ToCheckPointSet(subject, ".", ooo, "000000_001-", "000000_001-", "000000_001-", "000000_001-", ooo1);
+                        lessonNumber);
+                    return TetisNavigateState.ToCheckPointSet(subject, ".", lessonString, "000000_001-", "000000_001-", "000000_001-", "000000_001-", lessonNumber);
                 // Cooperate == Not Plan For Yet
                 case Event.COOPERATE:
 
-                    Serilog.Log.Debug("P9P: " + ooo);
-                    return TetisCooperateState.ToCheckPointSet(subject, ".", ooo);
+                    Serilog.Log.Debug("P9P: " + lessonString);
+                    return TetisCooperateState.ToCheckPointSet(subject, ".", lessonString);
                 default:
                     return "";
             }
