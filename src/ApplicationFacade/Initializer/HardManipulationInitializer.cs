@@ -34,8 +34,7 @@ namespace STSP.ApplicationFacade.Initializer
 
                     // The two status hardwares share one type, so each handler attaches to its own
                     // hardware rather than to the first of that type.
-                    var Hardware = m;
-                    Hardware.hard_event += AppendConnectedStatusMessage;
+                    m.hard_event += AppendConnectedStatusMessage;
 
                 }
 
@@ -47,8 +46,7 @@ namespace STSP.ApplicationFacade.Initializer
                         await HardwareManager.SendHardStatus(m.EventName);
                     }
 
-                    var Hardware = m;
-                    Hardware.hard_event += AppendDisConnectedStatusMessage;
+                    m.hard_event += AppendDisConnectedStatusMessage;
 
                 }
                 else
@@ -120,8 +118,7 @@ namespace STSP.ApplicationFacade.Initializer
 
                     }
 
-                    var hardware = m;
-                    hardware.hard_event += AppendReceiveDataMessage;
+                    m.hard_event += AppendReceiveDataMessage;
                 }
             }
         }
